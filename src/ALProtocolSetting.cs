@@ -1,0 +1,89 @@
+using System;
+using Microsoft.Win32;
+using System.Windows.Forms;
+
+namespace MelnoVel
+{
+    /// <summary>
+    /// Tool settings are stored as string values under HKLM\\SOFTWARE\\MelnoVel.
+    /// </summary>
+    public class ALProtocolSetting
+    {
+        #region 外部资源获取
+
+        /// <summary>
+        /// The settings folder root is the folder of the running executable.
+        /// </summary>
+        static public string getRootPath()
+        {
+    	    return Application.StartupPath;
+	    }
+
+        #endregion
+
+        #region 设置接口
+        public static string getSettingValue(string _name)
+        {
+            return _readRigist(_name);
+        }
+        public static void setSettingValue(string _name, string _value)
+        {
+            _setRigist(_name, _value);
+        }
+        #endregion
+
+        #region 注册表操作
+
+        protected static string _readRigist(string _name)
+        {
+            // Opening HKLM for writing needs administrator rights, so without them these calls
+            // fail.
+            RegistryKey localMachine = Registry.LocalMachine;
+
+            RegistryKey key1 = localMachine.OpenSubKey("SOFTWARE", true);
+
+            RegistryKey key2 = key1.OpenSubKey("MelnoVel", true);
+
+            // On the first run the key is created and "" is returned. A missing key reads the same
+            // as an empty setting.
+            if (key2 == null)
+            {
+                key1.CreateSubKey("MelnoVel");
+                return "";
+            }
+
+            Object val = key2.GetValue(_name);
+            if (null == val)
+            {
+                // Writes a missing name as "" so it exists next time. Missing and empty are
+                // treated alike.
+                key2.SetValue(_name, "");
+                return "";
+            }
+
+            return val.ToString();
+        }
+
+        protected static void _setRigist(string _name, string _value)
+        {
+            RegistryKey localMachine = Registry.LocalMachine;
+
+            RegistryKey key1 = localMachine.OpenSubKey("SOFTWARE", true);
+
+            RegistryKey key2 = key1.OpenSubKey("MelnoVel", true);
+
+            if (key2 == null)
+            {
+                key1.CreateSubKey("MelnoVel");
+                // CreateSubKey's result is discarded, so the key is reopened for writing before
+                // the value is set.
+                key2 = key1.OpenSubKey("MelnoVel", true);
+            }
+
+            key2.SetValue(_name, _value);
+        }
+
+        #endregion
+    };
+
+}
