@@ -62,7 +62,7 @@ namespace MelnoVel
 
             // An empty root path means no root was saved yet, so no per-root settings are read and
             // the output paths stay empty.
-            this.curRootPath = ALProtocolSetting.getRootPath();
+            this.curRootPath = ALProtocolSetting.getSettingValue("RootFolder");
             if (this.curRootPath.Length > 0)
             {
                 _readRootSetting(this.curRootPath);
