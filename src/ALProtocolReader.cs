@@ -407,16 +407,15 @@ namespace MelnoVel
 
                 if ( setStr.StartsWith ( "[" ) == true )
                 {
-                    // Drops the bracket token from setStr so that the type pair can be parsed
-                    // next. The checks that follow compare the rest of the text against the
-                    // bracket tag.
-                    _cutCommandWord ( ref setStr );
+                    // Cuts the bracket tag off setStr so that the type pair can be parsed
+                    // next, and compares the cut tag.
+                    string zipTag = _cutCommandWord ( ref setStr ).ToLower ();
 
-                    if ( setStr.ToLower ().Equals ( "[unzip]" ) == true )
+                    if ( zipTag.Equals ( "[unzip]" ) == true )
                     {
                         protocolZip = EProtocolMakeType.NONE;
                     }
-                    else if ( setStr.ToLower ().Equals ( "[zip]" ) == true )
+                    else if ( zipTag.Equals ( "[zip]" ) == true )
                     {
                         protocolZip = EProtocolMakeType.ZIP;
                     }
