@@ -142,7 +142,7 @@ namespace MelnoVel.Tests
         public void AFaultyFileIsLoggedAndWritesNothing(string body, string logged)
         {
             TestRoot t = new TestRoot();
-            t.Write("a.alpro", "javapackage com.game;\ncsharpspace Game;\nalprotocol Before {\n}\n" + body);
+            t.Write("a.alpro", Head + "alprotocol Before {\n}\n" + body);
 
             t.Deal(false, "a.alpro");
 
