@@ -40,8 +40,9 @@ namespace MelnoVel
             {
                 MelnoVel.Instance.addLog ( "open file: " + _fileItemInfo.fullPath + " fail!" );
                 MessageBox.Show ( ex.Message );
-                // Returning here leaves the path in the dealing set. Any later import of this file
-                // is then reported as an infinite loop.
+                // The path leaves the dealing set, so a later import of this file is not taken for
+                // an infinite loop.
+                MelnoVel.Instance.removeDealingFile ( _fileItemInfo.fullPath );
                 return;
             }
 
@@ -172,13 +173,16 @@ namespace MelnoVel
                     }
                     else
                     {
-                        tmpReaderStr = tmpReaderStr.Substring ( nextNotePos + 1 );
+                        tmpReaderStr = tmpReaderStr.Substring ( nextNotePos + 2 );
                     }
                 }
 
                 // Calling TrimStart with an empty array trims whitespace.
                 dealStr = dealStr.TrimStart ( new char [] { } );
 
+                // After a structure opens or closes, the rest of dealStr is read again at once, so
+                // several definitions on one line, or on the last lines, are all taken.
+                dealRestOfLine:
                 // Inside a struct or enum body, each ';' ends one member and '}' closes the body.
                 // Whichever appears first wins.
                 if ( addingStructure != null )
@@ -219,9 +223,9 @@ namespace MelnoVel
 
                             newStructureList.Add ( addingStructure );
                             addingStructure = null;
-                            // Stops after a closing '}'. Any text left in dealStr is handled on
-                            // the next line by the top-level branch.
-                            break;
+                            // After a closing '}' any text left in dealStr is handled by the
+                            // top-level branch.
+                            goto dealRestOfLine;
                         }
 
                         if ( addingStructure.structureType == EProtocolStructureType.STRUCT )
@@ -285,9 +289,8 @@ namespace MelnoVel
                                 return null;
                             }
 
-                            // Leaves the outer loop so that the remaining text on this line is
-                            // parsed as body content on the next iteration.
-                            break;
+                            // The remaining text on this line is parsed as body content.
+                            goto dealRestOfLine;
                         }
 
                         if ( _dealProtocolFileCommand ( commandStr, _fileInfo ) == false )
@@ -314,9 +317,7 @@ namespace MelnoVel
 
             string commandWord = _cutCommandWord ( ref setStr );
 
-            // _cutCommandWord leaves the input unchanged when there is no space, so a bare keyword
-            // keeps the keyword as its parameter. An empty parameter can only occur when nothing
-            // follows the space.
+            // A bare keyword, or one with nothing after the space, leaves an empty parameter.
             if ( setStr.Length <= 0 )
             {
                 MelnoVel.Instance.addLog ( _dealStr + " Error command with no parameter!" );
@@ -424,8 +425,7 @@ namespace MelnoVel
                 setStr = setStr.Trim ();
 
                 // The main and sub types are parsed from "<a,b>". Each must fit a byte, 0 to 255.
-                // On a bad value the error is logged, any value that did parse is kept, and the
-                // structure is still created.
+                // On a bad value the error is logged and no structure is created.
                 if ( setStr.Length > 0 )
                 {
                     string[] protocolTypeArray = setStr.Split ( ',' );
@@ -441,6 +441,7 @@ namespace MelnoVel
                     catch ( Exception )
                     {
                         MelnoVel.Instance.addLog ( "Protocol mainProtocolType and subProtocolType error!: " + setStr );
+                        return null;
                     }
                 }
 
@@ -618,7 +619,7 @@ namespace MelnoVel
 
         /// <summary>
         /// Splits off the text before the first space and returns it. The caller's string keeps the
-        /// remainder with leading whitespace removed; with no space the string is left unchanged.
+        /// remainder with leading whitespace removed; with no space it becomes empty.
         /// </summary>
         static protected string _cutCommandWord ( ref string _dealStr )
         {
@@ -629,6 +630,7 @@ namespace MelnoVel
             if ( -1 == cutTagPos )
             {
                 retCommandStr = _dealStr;
+                _dealStr = "";
             }
             else
             {

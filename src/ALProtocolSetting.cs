@@ -48,7 +48,8 @@ namespace MelnoVel
             // as an empty setting.
             if (key2 == null)
             {
-                key1.CreateSubKey("MelnoVel");
+                key1.CreateSubKey("MelnoVel").Close();
+                key1.Close();
                 return "";
             }
 
@@ -58,9 +59,13 @@ namespace MelnoVel
                 // Writes a missing name as "" so it exists next time. Missing and empty are
                 // treated alike.
                 key2.SetValue(_name, "");
+                key2.Close();
+                key1.Close();
                 return "";
             }
 
+            key2.Close();
+            key1.Close();
             return val.ToString();
         }
 
@@ -74,13 +79,15 @@ namespace MelnoVel
 
             if (key2 == null)
             {
-                key1.CreateSubKey("MelnoVel");
-                // CreateSubKey's result is discarded, so the key is reopened for writing before
-                // the value is set.
+                key1.CreateSubKey("MelnoVel").Close();
+                // CreateSubKey's result is closed at once, so the key is reopened for writing
+                // before the value is set.
                 key2 = key1.OpenSubKey("MelnoVel", true);
             }
 
             key2.SetValue(_name, _value);
+            key2.Close();
+            key1.Close();
         }
 
         #endregion

@@ -351,17 +351,17 @@ namespace MelnoVel
         private void ListSelectedFiles_MouseMove(object sender, MouseEventArgs e)
         {
             int itemCount = this.ListSelectedFiles.Items.Count;
-            int itemRealHeight = this.ListSelectedFiles.ItemHeight * itemCount;
+            int itemRealHeight = this.ListSelectedFiles.ItemHeight * (itemCount - this.ListSelectedFiles.TopIndex);
             // Below the last item the pointer is over empty list space and no tooltip is shown.
             if (e.Location.Y >= itemRealHeight)
             {
                 return;
             }
 
-            // The row index assumes the list is scrolled to the top: with ItemHeight 12, Y = 30
-            // gives row 2, whatever row is actually drawn there.
+            // The row is counted from the top visible item: with ItemHeight 12, Y = 30 gives row 2,
+            // the item at TopIndex + 2.
             int itemIndex = e.Location.Y/(this.ListSelectedFiles.ItemHeight);
-            FileListItem item = (FileListItem)this.ListSelectedFiles.Items[itemIndex];
+            FileListItem item = (FileListItem)this.ListSelectedFiles.Items[itemIndex + this.ListSelectedFiles.TopIndex];
             // The tooltip is shown again only when the pointer moves to a different item, so
             // moving within one row does not make it flicker.
             if (item != tooltipItem)
@@ -503,7 +503,7 @@ namespace MelnoVel
         {
             try
             {
-            FileStream fs = new FileStream(_fullPath, FileMode.Open);
+            FileStream fs = new FileStream(_fullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             if (null == fs)
             {
                 return;
@@ -674,6 +674,11 @@ namespace MelnoVel
 
         protected void _clearFolder(string _folderPath, string _searchVariable)
         {
+            // An output folder that was never chosen, or is gone, has nothing to clear.
+            if (!Directory.Exists(_folderPath))
+            {
+                return;
+            }
             DirectoryInfo info = new DirectoryInfo(_folderPath);
             // SearchOption.AllDirectories takes nested folders too, so any matching file below the
             // output folder is removed.

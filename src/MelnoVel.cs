@@ -87,15 +87,24 @@ namespace MelnoVel
             _checkSettingFolder ();
             _initDealHistory ();
 
-            for ( int i = 0; i < _dealFileList.Count; ++i )
+            try
             {
-                // Imports can parse files out of list order. The dealed set then makes the later
-                // visits no-ops.
-                ALProtocolReader.readProto ( _dealFileList [ i ] );
+                for ( int i = 0; i < _dealFileList.Count; ++i )
+                {
+                    // Imports can parse files out of list order. The dealed set then makes the later
+                    // visits no-ops.
+                    ALProtocolReader.readProto ( _dealFileList [ i ] );
+                }
+            }
+            catch ( Exception ex )
+            {
+                // A failure stops the pass. It is logged, and the state below is still cleared so
+                // that the next pass can run.
+                addLog ( "deal protocol files error: " + ex.Message );
             }
 
-            // History and log are written only after all files are processed, so a crash part way
-            // through keeps the old history.
+            // History and log are written after the files are processed. A file's history changes
+            // only once its output is written, so a failed file is read again on the next run.
             _rewriteHistory ();
             _rewriteLog ();
 

@@ -865,10 +865,14 @@ namespace MelnoVel
     internal class ALProtocolCustomList : ALProtocolBaseObj
     {
         private ALProtocolBaseObj listObj;
+        // Each nesting level loops with its own index: _i in the innermost list, _ii in the list
+        // around it, and so on.
+        private string indexName;
         public ALProtocolCustomList(ALProtocolBaseObj _listObj, string _variableName) 
             : base(_variableName)
         {
             listObj = _listObj;
+            indexName = _listObj is ALProtocolCustomList ? ((ALProtocolCustomList)_listObj).indexName + "i" : "_i";
         }
 
         public override string getInitFunction(LanguageType _langType, string _variableName)
@@ -935,8 +939,8 @@ namespace MelnoVel
                     else
                     {
                         string sRes = _sizeVariableName + " += 2;\n";
-                        sRes += "\tfor(int _i = 0; _i < " + sObjName + ".size(); _i++) {\n";
-                        sRes += "\t" + listObj.getUnzipSizeGetFunc(_langType, _sizeVariableName, sObjName + ".get(_i)") + "\n";
+                        sRes += "\tfor(int " + indexName + " = 0; " + indexName + " < " + sObjName + ".size(); " + indexName + "++) {\n";
+                        sRes += "\t" + listObj.getUnzipSizeGetFunc(_langType, _sizeVariableName, sObjName + ".get(" + indexName + ")") + "\n";
                         sRes += "\t}\n";
                         return sRes;
                     }
@@ -950,8 +954,8 @@ namespace MelnoVel
                     else
                     {
                         string sRes = _sizeVariableName + " += 2;\n";
-                        sRes += "for(int _i = 0; _i < " + sObjName + ".Count; _i++) {\n";
-                        sRes += "\t" + listObj.getUnzipSizeGetFunc(_langType, _sizeVariableName, sObjName + "[_i]") + "\n";
+                        sRes += "for(int " + indexName + " = 0; " + indexName + " < " + sObjName + ".Count; " + indexName + "++) {\n";
+                        sRes += "\t" + listObj.getUnzipSizeGetFunc(_langType, _sizeVariableName, sObjName + "[" + indexName + "]") + "\n";
                         sRes += "\t}\n";
                         return sRes;
                     }
@@ -1001,15 +1005,15 @@ namespace MelnoVel
                     // in getUnzipSizeGetFunc and the getShort read in getGetBufUnzipFunction. A
                     // list longer than 32767 elements does not fit in that cast.
                     string sRes = _bufName + ".putShort((short)" + sObjName + ".size());\n";
-                    sRes += "\tfor(int _i = 0; _i < " + sObjName + ".size(); _i++) { \n";
-                    sRes += "\t\t" + listObj.getPutBufUnzipFunction(_langType, _bufName, sObjName + ".get(_i)") + "\n\t}";
+                    sRes += "\tfor(int " + indexName + " = 0; " + indexName + " < " + sObjName + ".size(); " + indexName + "++) { \n";
+                    sRes += "\t\t" + listObj.getPutBufUnzipFunction(_langType, _bufName, sObjName + ".get(" + indexName + ")") + "\n\t}";
                     return sRes;
                 }
                 else if (LanguageType.CSHARP == _langType)
                 {
                     string sRes = _bufName + ".putShort((short)" + sObjName + ".Count);\n";
-                    sRes += "\tfor(int _i = 0; _i < " + sObjName + ".Count; _i++) { \n";
-                    sRes += "\t\t" + listObj.getPutBufUnzipFunction(_langType, _bufName, sObjName + "[_i]") + "\n\t}";
+                    sRes += "\tfor(int " + indexName + " = 0; " + indexName + " < " + sObjName + ".Count; " + indexName + "++) { \n";
+                    sRes += "\t\t" + listObj.getPutBufUnzipFunction(_langType, _bufName, sObjName + "[" + indexName + "]") + "\n\t}";
                     return sRes;
                 }
                 return "";
@@ -1027,7 +1031,7 @@ namespace MelnoVel
                     // ReadUnzipBuf runs on them.
                     string sCountName = "_" + sObjName + "Count";
                     string sRes = "short " + sCountName + " = " + _bufName + ".getShort();\n";
-                    sRes += "\tfor(int _i = 0; _i < " + sCountName + "; _i++) { \n";
+                    sRes += "\tfor(int " + indexName + " = 0; " + indexName + " < " + sCountName + "; " + indexName + "++) { \n";
                     // The item's getClassName is used for the declaration, while the list's
                     // generic argument comes from getListClassName. For int items in Java this
                     // gives an int temporary added to an ArrayList<Integer>.
@@ -1040,7 +1044,7 @@ namespace MelnoVel
                 {
                     string sCountName = "_" + sObjName + "Count";
                     string sRes = "short " + sCountName + " = " + _bufName + ".getShort();\n";
-                    sRes += "\tfor(int _i = 0; _i < " + sCountName + "; _i++) { \n";
+                    sRes += "\tfor(int " + indexName + " = 0; " + indexName + " < " + sCountName + "; " + indexName + "++) { \n";
                     sRes += "\t\t" + listObj.getClassName(_langType) + " " + listObj.getInitFunction(_langType, "_" + sObjName) + "\n";
                     sRes += "\t\t" + listObj.getGetBufUnzipFunction(_langType, _bufName, "_" + sObjName) + "\n";
                     sRes += "\t\t" + sObjName + ".Add(_" + sObjName + ");\n\t}";

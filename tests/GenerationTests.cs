@@ -116,6 +116,47 @@ namespace MelnoVel.Tests
         }
 
         [Fact]
+        public void DefinitionsOnOneLineEachAllGenerate()
+        {
+            TestRoot t = new TestRoot();
+            t.Write("a.alpro", Head + "alenum A { ONE; }\nalprotocol B { int b; }\nalenum C { TWO; } alprotocol D { A a; }\n");
+
+            t.Deal(false, "a.alpro");
+
+            Assert.All(new[] { "A", "B", "C", "D" }, name => Assert.True(File.Exists(t.JavaPath("com.game", name))));
+            Assert.Equal("", t.Log);
+        }
+
+        [Fact]
+        public void APassThatFailsIsLoggedAndTheNextPassRuns()
+        {
+            TestRoot t = new TestRoot();
+            t.Write("a.alpro", Head + "alprotocol A {\n}\n");
+            // A file stands where the namespace folder has to be made.
+            string blocking = Path.Combine(t.CSharpOut, "Game");
+            File.WriteAllText(blocking, "");
+
+            t.Deal(false, "a.alpro");
+            Assert.NotEqual("", t.Log);
+
+            File.Delete(blocking);
+            t.Deal(false, "a.alpro");
+            Assert.True(File.Exists(t.CSharpPath("Game", "A")));
+        }
+
+        [Fact]
+        public void AListOfListsLoopsWithAnIndexForEachLevel()
+        {
+            ALProtocolCustomList names = new ALProtocolCustomList(new ALProtocolCustomList(new ALProtocolStringObj("names"), "names"), "names");
+
+            Assert.Contains("GetStringBufSize(names.get(_ii).get(_i))", names.getUnzipSizeGetFunc(LanguageType.JAVA, "_size"));
+            Assert.Contains("_buf.putString(names[_ii][_i]);", names.getPutBufUnzipFunction(LanguageType.CSHARP, "_buf"));
+            string read = names.getGetBufUnzipFunction(LanguageType.JAVA, "_buf", "names");
+            Assert.Contains("for(int _ii = 0; _ii < _namesCount; _ii++)", read);
+            Assert.Contains("for(int _i = 0; _i < __namesCount; _i++)", read);
+        }
+
+        [Fact]
         public void AnImportCycleIsLoggedAndBothFilesGenerate()
         {
             TestRoot t = new TestRoot();

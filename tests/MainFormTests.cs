@@ -287,6 +287,15 @@ namespace MelnoVel.Tests
 
             Assert.All(code, path => Assert.False(File.Exists(path)));
             Assert.All(kept, path => Assert.True(File.Exists(path)));
+
+            // With no C# folder chosen, the Java folder is still cleared.
+            File.WriteAllText(code[2], "");
+            using (MainForm form = Start())
+            {
+                Private.Set(form, "curCSharpPath", "");
+                Private.Call(form, "BtnDealClearTargetProtocolFolder_Click", null, EventArgs.Empty);
+            }
+            Assert.False(File.Exists(code[2]));
         }
     }
 }
