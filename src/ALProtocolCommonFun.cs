@@ -64,17 +64,17 @@ namespace MelnoVel
                     continue;
                 }
 
-                string childfFullPath = _rootPath + "\\" + info.Name;
+                string childFullPath = _rootPath + "\\" + info.Name;
 
                 // At the first level the prefix starts from the child folder name alone, so no
                 // leading separator is added. Deeper levels append "\name" to the prefix.
                 if ( string.IsNullOrEmpty ( _protocolRootPath ) == true )
                 {
-                    GetAllChildrenProtocolFiles ( childfFullPath, info.Name, _recList );
+                    GetAllChildrenProtocolFiles ( childFullPath, info.Name, _recList );
                 }
                 else
                 {
-                    GetAllChildrenProtocolFiles ( childfFullPath, _protocolRootPath + "\\" + info.Name, _recList );
+                    GetAllChildrenProtocolFiles ( childFullPath, _protocolRootPath + "\\" + info.Name, _recList );
                 }
             }
         }

@@ -259,12 +259,12 @@ namespace MelnoVel
                     while ( dealStr.IndexOf ( ";" ) != -1 || dealStr.IndexOf ( "{" ) != -1 )
                     {
                         int tmpCommandEndSplitPos = dealStr.IndexOf ( ";" );
-                        bool isGreatStructureCommand = false;
+                        bool isCreateStructureCommand = false;
 
                         if ( -1 == tmpCommandEndSplitPos )
                         {
                             tmpCommandEndSplitPos = dealStr.IndexOf ( "{" );
-                            isGreatStructureCommand = true;
+                            isCreateStructureCommand = true;
                         }
                         else
                         {
@@ -272,7 +272,7 @@ namespace MelnoVel
                             if ( -1 != tmpStructureCreateBeginPos && tmpStructureCreateBeginPos < tmpCommandEndSplitPos )
                             {
                                 tmpCommandEndSplitPos = tmpStructureCreateBeginPos;
-                                isGreatStructureCommand = true;
+                                isCreateStructureCommand = true;
                             }
                         }
 
@@ -280,7 +280,7 @@ namespace MelnoVel
 
                         dealStr = dealStr.Substring ( tmpCommandEndSplitPos + 1 );
 
-                        if ( true == isGreatStructureCommand )
+                        if ( true == isCreateStructureCommand )
                         {
                             addingStructure = _dealProtocolStructureCommand ( commandStr, _fileInfo );
 
@@ -395,7 +395,7 @@ namespace MelnoVel
 
                 EProtocolMakeType protocolZip = EProtocolMakeType.NONE;
 
-                byte mainPorotocolType = 0;
+                byte mainProtocolType = 0;
                 byte subProtocolType = 0;
 
                 if ( judgeStructureNameLegal ( protocolName ) == false )
@@ -434,7 +434,7 @@ namespace MelnoVel
                     {
                         if ( protocolTypeArray.Length == 2 )
                         {
-                            mainPorotocolType = Byte.Parse ( protocolTypeArray [ 0 ].Replace ( '<', ' ' ).Trim () );
+                            mainProtocolType = Byte.Parse ( protocolTypeArray [ 0 ].Replace ( '<', ' ' ).Trim () );
                             subProtocolType = Byte.Parse ( protocolTypeArray [ 1 ].Replace ( '>', ' ' ).Trim () );
                         }
                     }
@@ -451,7 +451,7 @@ namespace MelnoVel
                 newStructure.javaPackPath = _fileInfo.javaPackPath;
                 newStructure.csharpNameSpace = _fileInfo.csharpNameSpace;
 
-                newStructure.protocolMainType = mainPorotocolType;
+                newStructure.protocolMainType = mainProtocolType;
                 newStructure.protocolSubType = subProtocolType;
                 
                 return newStructure;
@@ -662,12 +662,12 @@ namespace MelnoVel
 
         static public bool judgeJavaPackEnable ( string _path )
         {
-            return judgeObj.IsMatch ( _path );
+            return judgePackPath.IsMatch ( _path );
         }
 
         static public bool judgeCSharpNameSpaceEnable ( string _path )
         {
-            return judgeObj.IsMatch ( _path );
+            return judgePackPath.IsMatch ( _path );
         }
 
         static public bool judgeVariableNameLegal ( string _name )
@@ -684,7 +684,7 @@ namespace MelnoVel
         /// Each dotted segment must start with a letter followed by at least one more word
         /// character. Single-letter segments such as "a.b" are therefore rejected.
         /// </summary>
-        static Regex judgeObj = new Regex ( @"^([a-zA-Z]([\w_])+\.?)+\z" );
+        static Regex judgePackPath = new Regex ( @"^([a-zA-Z]([\w_])+\.?)+\z" );
         /// <summary>
         /// An identifier is a letter followed by word characters. \z anchors at the very end, so a
         /// trailing newline is not accepted.

@@ -24,17 +24,17 @@ namespace MelnoVel
         #region 设置接口
         public static string getSettingValue(string _name)
         {
-            return _readRigist(_name);
+            return _readRegistry(_name);
         }
         public static void setSettingValue(string _name, string _value)
         {
-            _setRigist(_name, _value);
+            _setRegistry(_name, _value);
         }
         #endregion
 
         #region 注册表操作
 
-        protected static string _readRigist(string _name)
+        protected static string _readRegistry(string _name)
         {
             // Opening HKLM for writing needs administrator rights, so without them these calls
             // fail.
@@ -69,7 +69,7 @@ namespace MelnoVel
             return val.ToString();
         }
 
-        protected static void _setRigist(string _name, string _value)
+        protected static void _setRegistry(string _name, string _value)
         {
             RegistryKey localMachine = Registry.LocalMachine;
 

@@ -52,7 +52,7 @@ namespace MelnoVel
         private System.Windows.Forms.TextBox TxtJavaFolder;
         private System.Windows.Forms.CheckBox chkIgnoreHistory;
         private System.Windows.Forms.Button BtnDealAllProtocols;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button BtnDealClearTargetProtocolFolder;
 
         public MainForm()
         {
@@ -74,7 +74,7 @@ namespace MelnoVel
         }
 
         //! 窗口被装载
-        private void Form1_Load(object sender, EventArgs e)
+        private void MainForm_Load(object sender, EventArgs e)
         {
             // The tree is filled for curRootPath here rather than in the constructor, so a missing
             // root shows its message box once the form is loading.
@@ -228,7 +228,7 @@ namespace MelnoVel
             // TreeNode.FullPath joins node texts with the tree's path separator, giving a path
             // relative to the root, e.g. "net\login.alpro".
             string fullPath = this.curRootPath + "\\" + _parentNode.FullPath;
-            int isFinded = 0;
+            int foundCount = 0;
             DirectoryInfo info = new DirectoryInfo(fullPath);
             DirectoryInfo[] items = info.GetDirectories();
             foreach (DirectoryInfo item in items)
@@ -244,7 +244,7 @@ namespace MelnoVel
                 node.ImageIndex = 0;  //! 文件夹图标
                 node.SelectedImageIndex = node.ImageIndex;
                 _parentNode.Nodes.Add(node);
-                ++isFinded;
+                ++foundCount;
             }
             FileInfo[] docItems = info.GetFiles();
             foreach (FileInfo item in docItems)
@@ -260,12 +260,12 @@ namespace MelnoVel
                 node.ImageIndex = 1;  //! 协议模板
                 node.SelectedImageIndex = node.ImageIndex;
                 _parentNode.Nodes.Add(node);
-                ++isFinded;
+                ++foundCount;
             }
 
             // The node is expanded only when at least one folder or .alpro file was found, so
             // empty folders stay collapsed.
-            if (isFinded > 0)
+            if (foundCount > 0)
             {
                 _parentNode.Expand();
             }
@@ -389,7 +389,7 @@ namespace MelnoVel
             }
 
             FileListItem fileItem = (FileListItem)ListSelectedFiles.SelectedItem;
-            this._refreshProtoReview(fileItem.fullPath);
+            this._refreshProtoPreview(fileItem.fullPath);
         }
 
         //! UTF-8编码选择改变
@@ -401,7 +401,7 @@ namespace MelnoVel
             }
 
             FileListItem fileItem = (FileListItem)ListSelectedFiles.SelectedItem;
-            this._refreshProtoReview(fileItem.fullPath);
+            this._refreshProtoPreview(fileItem.fullPath);
         }
 
         //! clear列表按钮
@@ -421,7 +421,7 @@ namespace MelnoVel
             // Any non-folder node is previewed; clicking a folder empties the preview.
             if (0 != e.Node.ImageIndex)
             {
-                this._refreshProtoReview(fullPath);
+                this._refreshProtoPreview(fullPath);
             }
             else
             {
@@ -499,7 +499,7 @@ namespace MelnoVel
         }
 
         //! 刷新协议预览
-        private void _refreshProtoReview(string _fullPath)
+        private void _refreshProtoPreview(string _fullPath)
         {
             try
             {
@@ -672,7 +672,7 @@ namespace MelnoVel
             this._clearFolder(this.curJavaPath, "*.java");
         }
 
-        protected void _clearFolder(string _folderPath, string _searchVariable)
+        protected void _clearFolder(string _folderPath, string _searchPattern)
         {
             // An output folder that was never chosen, or is gone, has nothing to clear.
             if (!Directory.Exists(_folderPath))
@@ -682,7 +682,7 @@ namespace MelnoVel
             DirectoryInfo info = new DirectoryInfo(_folderPath);
             // SearchOption.AllDirectories takes nested folders too, so any matching file below the
             // output folder is removed.
-            FileInfo[] docItems = info.GetFiles(_searchVariable, SearchOption.AllDirectories);
+            FileInfo[] docItems = info.GetFiles(_searchPattern, SearchOption.AllDirectories);
             foreach (FileInfo item in docItems)
             {
                 item.Delete();
@@ -728,7 +728,7 @@ namespace MelnoVel
             this.TxtJavaFolder = new System.Windows.Forms.TextBox();
             this.chkIgnoreHistory = new System.Windows.Forms.CheckBox();
             this.BtnDealAllProtocols = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.BtnDealClearTargetProtocolFolder = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // BtnViewRootFolder
@@ -946,22 +946,22 @@ namespace MelnoVel
             this.BtnDealAllProtocols.UseVisualStyleBackColor = true;
             this.BtnDealAllProtocols.Click += new System.EventHandler(this.BtnDealAllProtocols_Click);
             // 
-            // button1
+            // BtnDealClearTargetProtocolFolder
             // 
-            this.button1.Location = new System.Drawing.Point(603, 621);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(180, 23);
-            this.button1.TabIndex = 11;
-            this.button1.Text = "清空目标目录";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.BtnDealClearTargetProtocolFolder_Click);
+            this.BtnDealClearTargetProtocolFolder.Location = new System.Drawing.Point(603, 621);
+            this.BtnDealClearTargetProtocolFolder.Name = "BtnDealClearTargetProtocolFolder";
+            this.BtnDealClearTargetProtocolFolder.Size = new System.Drawing.Size(180, 23);
+            this.BtnDealClearTargetProtocolFolder.TabIndex = 11;
+            this.BtnDealClearTargetProtocolFolder.Text = "清空目标目录";
+            this.BtnDealClearTargetProtocolFolder.UseVisualStyleBackColor = true;
+            this.BtnDealClearTargetProtocolFolder.Click += new System.EventHandler(this.BtnDealClearTargetProtocolFolder_Click);
             // 
             // MainForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(1206, 682);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.BtnDealClearTargetProtocolFolder);
             this.Controls.Add(this.BtnDealAllProtocols);
             this.Controls.Add(this.chkIgnoreHistory);
             this.Controls.Add(this.BtnDealAllSelectProto);
@@ -987,7 +987,7 @@ namespace MelnoVel
             this.MinimizeBox = false;
             this.Name = "MainForm";
             this.Text = "MelnoVel";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.MainForm_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -23,7 +23,7 @@ namespace MelnoVel
         private List<string> logList;
         private Dictionary<string, _AALProtocolBasicStructure> readedProtocolStructureDic;
         private bool isDealing;
-        private bool ignoreHisgory;
+        private bool ignoreHistory;
 
         #endregion
 
@@ -48,7 +48,7 @@ namespace MelnoVel
         {
             dealFileList = null;
             isDealing = false;
-            ignoreHisgory = false;
+            ignoreHistory = false;
         }
 
         #endregion
@@ -73,7 +73,7 @@ namespace MelnoVel
             javaOutPath = _javaOutPath;
             dealFileList = _dealFileList;
             isDealing = true;
-            ignoreHisgory = _ignoreHistory;
+            ignoreHistory = _ignoreHistory;
 
             readedProtocolStructureDic = new Dictionary<string, _AALProtocolBasicStructure> ();
 
@@ -156,7 +156,7 @@ namespace MelnoVel
         /// <returns>是否生成</returns>
         public bool isFileNeedOutput ( string _filePath )
         {
-            if ( ignoreHisgory == true )
+            if ( ignoreHistory == true )
             {
                 return true;
             }
