@@ -177,8 +177,7 @@ namespace MelnoVel
                     }
                 }
 
-                // Calling TrimStart with an empty array trims whitespace.
-                dealStr = dealStr.TrimStart ( new char [] { } );
+                dealStr = dealStr.TrimStart ();
 
                 // After a structure opens or closes, the rest of dealStr is read again at once, so
                 // several definitions on one line, or on the last lines, are all taken.
@@ -207,7 +206,7 @@ namespace MelnoVel
                             }
                         }
 
-                        string commandStr = dealStr.Substring ( 0, tmpCommandEndSplitPos ).TrimStart ( new char [] { } );
+                        string commandStr = dealStr.Substring ( 0, tmpCommandEndSplitPos ).TrimStart ();
 
                         dealStr = dealStr.Substring ( tmpCommandEndSplitPos + 1 );
 
@@ -276,7 +275,7 @@ namespace MelnoVel
                             }
                         }
 
-                        string commandStr = dealStr.Substring ( 0, tmpCommandEndSplitPos ).TrimStart ( new char [] { } );
+                        string commandStr = dealStr.Substring ( 0, tmpCommandEndSplitPos ).TrimStart ();
 
                         dealStr = dealStr.Substring ( tmpCommandEndSplitPos + 1 );
 
@@ -635,7 +634,7 @@ namespace MelnoVel
             else
             {
                 retCommandStr = _dealStr.Substring ( 0, cutTagPos );
-                _dealStr = _dealStr.Substring ( cutTagPos + 1 ).TrimStart ( new char [] { } );
+                _dealStr = _dealStr.Substring ( cutTagPos + 1 ).TrimStart ();
             }
 
             return retCommandStr;
@@ -654,7 +653,7 @@ namespace MelnoVel
             else
             {
                 retCommandStr = _dealStr.Substring ( 0, cutTagPos );
-                _dealStr = _dealStr.Substring ( cutTagPos + 1 ).TrimStart ( new char [] { } );
+                _dealStr = _dealStr.Substring ( cutTagPos + 1 ).TrimStart ();
             }
 
             return retCommandStr;

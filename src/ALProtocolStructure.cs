@@ -97,8 +97,7 @@ namespace MelnoVel
             // Fixed-size fields are added up at generation time, so the generated code starts from
             // a constant. For example a double plus a float gives "int _size = 12;".
             int staticSize = 0;
-            int i = 0;
-            for (i = 0; i < variableList.Count; i++)
+            for (int i = 0; i < variableList.Count; i++)
 			{
 			    if(variableList[i].canbeStaticSize())
                 {
@@ -107,8 +106,7 @@ namespace MelnoVel
 			}
             retVal += "\tint _size = " + staticSize + ";\n";
 
-            int j = 0;
-            for (j = 0; j < variableList.Count; j++)
+            for (int j = 0; j < variableList.Count; j++)
             {
                 // Only variable-size fields add runtime code, so fixed fields are never counted
                 // twice.
@@ -138,8 +136,7 @@ namespace MelnoVel
             // Starts at 2 for the main-type and sub-type bytes written in front of the body by
             // makeFullPackage. Keep it in step with the two put calls there.
             int staticSize = 2;
-            int i = 0;
-            for (i = 0; i < variableList.Count; i++)
+            for (int i = 0; i < variableList.Count; i++)
             {
                 if (variableList[i].canbeStaticSize())
                 {
@@ -148,8 +145,7 @@ namespace MelnoVel
             }
             retVal += "\tint _size = " + staticSize + ";\n";
 
-            int j = 0;
-            for (j = 0; j < variableList.Count; j++)
+            for (int j = 0; j < variableList.Count; j++)
             {
                 if (!variableList[j].canbeStaticSize())
                 {

@@ -180,8 +180,7 @@ namespace MelnoVel
                     continue;
                 }
 
-                TreeNode node = null;
-                node = new TreeNode(item.Name);
+                TreeNode node = new TreeNode(item.Name);
                 // Image index 0 marks a folder and 1 a protocol file; the click handlers tell the
                 // two apart by this index alone.
                 node.ImageIndex = 0;  //! 文件夹图标
@@ -197,8 +196,7 @@ namespace MelnoVel
                     continue;
                 }
                 
-                TreeNode node = null;
-                node = new TreeNode(item.Name);
+                TreeNode node = new TreeNode(item.Name);
                 node.ImageIndex = 1;  //! 协议模板
                 node.SelectedImageIndex = node.ImageIndex;
                 this.TreeFileTree.Nodes.Add(node);
@@ -239,8 +237,7 @@ namespace MelnoVel
                     continue;
                 }
 
-                TreeNode node = null;
-                node = new TreeNode(item.Name);
+                TreeNode node = new TreeNode(item.Name);
                 node.ImageIndex = 0;  //! 文件夹图标
                 node.SelectedImageIndex = node.ImageIndex;
                 _parentNode.Nodes.Add(node);
@@ -255,8 +252,7 @@ namespace MelnoVel
                     continue;
                 }
                 
-                TreeNode node = null;
-                node = new TreeNode(item.Name);
+                TreeNode node = new TreeNode(item.Name);
                 node.ImageIndex = 1;  //! 协议模板
                 node.SelectedImageIndex = node.ImageIndex;
                 _parentNode.Nodes.Add(node);
