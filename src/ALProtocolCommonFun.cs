@@ -57,7 +57,7 @@ namespace MelnoVel
             DirectoryInfo [] dictInfoArray = rootDict.GetDirectories ();
             foreach ( DirectoryInfo info in dictInfoArray )
             {   
-                // The ".alproto" settings folder holds the history and the log, so it is never
+                // The ".ALProtocol" settings folder holds the history and the log, so it is never
                 // scanned for protocol files.
                 if ( string.Compare ( info.Name, ".ALProtocol", true ) == 0 )
                 {

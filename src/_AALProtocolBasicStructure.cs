@@ -23,7 +23,7 @@ namespace MelnoVel
             protoFilePath = _protoFilePath;
             structureName = _structureName;
             // Drops the last 6 characters of the file path as its extension, then turns both slash
-            // kinds into dots and appends the structure name. For example "a\\b\\msg.proto" gives
+            // kinds into dots and appends the structure name. For example "a\\b\\msg.alpro" gives
             // "a.b.msg.Msg" when the structure is named Msg.
             protoCommandPath = protoFilePath.Substring(0, protoFilePath.Length - 6).Replace('\\', '.').Replace('/', '.') + "." + structureName;
             javaPackPath = "";
