@@ -389,11 +389,11 @@ namespace MelnoVel
                 try
                 {
                     string fullFileName = separate [ 0 ].ToLower ();
-                    long lastModifedTime = long.Parse ( separate [ 1 ] );
+                    long lastModifiedTime = long.Parse ( separate [ 1 ] );
 
                     // A duplicate path in the history file makes Add throw. The line is reported
                     // and skipped.
-                    dealHistoryFileDic.Add ( fullFileName, lastModifedTime );
+                    dealHistoryFileDic.Add ( fullFileName, lastModifiedTime );
                 }
                 catch ( Exception ex )
                 {
